@@ -54,9 +54,9 @@ public class Genero : MonoBehaviour {
 		GameObject starter = GameObject.Find("Startupper");
 		if(starter!=null){
 
-			W = int.Parse(Startup.Ws);
-			H = int.Parse(Startup.Hs);
-			N = int.Parse(Startup.Num);
+			int.TryParse(Startup.Ws, out W);
+			int.TryParse(Startup.Hs, out H);
+			int.TryParse(Startup.Num, out N);
 			
 			Destroy(starter);
 			

@@ -48,6 +48,11 @@ public class GameTests {
 		Vector3 floor = GameObject.Find("Pavimento").transform.localScale;
 		Assert.Equal(20, floor.x);
 		Assert.Equal(40, floor.z);
+		// an empty field or non-digits count as the smallest size
+		Begin("1=abc 2= 3=8");
+		floor = GameObject.Find("Pavimento").transform.localScale;
+		Assert.Equal(20, floor.x);
+		Assert.Equal(20, floor.z);
 	}
 
 	[Fact]
