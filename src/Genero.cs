@@ -66,33 +66,30 @@ public class Genero : MonoBehaviour {
 			
 		}
 		Makelabyrinth();
-		string[] lb;
+		string[] nomi;
 		//carica modificatori
-		string cbz = "Freddo Tiepido Caldo Incandescente";
-		lb = cbz.Split(' ');
-		for(int i=0;i<lb.Length;i++){
-			Termo[i] = Resources.Load("Termo/"+ lb[i]) as Material;
+		nomi = "Freddo Tiepido Caldo Incandescente".Split(' ');
+		for(int i=0;i<nomi.Length;i++){
+			Termo[i] = Resources.Load("Termo/"+ nomi[i]) as Material;
 		}
-		cbz = "Limone Violetta Foglia Arancia Rosa Inodore";
-		lb = cbz.Split(' ');
-		for(int i=0;i<lb.Length;i++){
-			Smell[i] = Resources.Load("Smell/"+ lb[i]) as Material;
+		nomi = "Limone Violetta Foglia Arancia Rosa Inodore".Split(' ');
+		for(int i=0;i<nomi.Length;i++){
+			Smell[i] = Resources.Load("Smell/"+ nomi[i]) as Material;
 		}
-		cbz = "0 33 67 100";
-		lb = cbz.Split(' ');
-		for(int i=0;i<lb.Length;i++){
-			Tesla[i] = Resources.Load("Tesla/"+ lb[i]) as Material;
+		nomi = "0 33 67 100".Split(' ');
+		for(int i=0;i<nomi.Length;i++){
+			Tesla[i] = Resources.Load("Tesla/"+ nomi[i]) as Material;
 		}
 		//trucco strano
-		GameObject a =GameObject.CreatePrimitive(PrimitiveType.Cube);
-		Shapes[0]=a.GetComponent<MeshFilter>().mesh;
-		Destroy(a);
-		a =GameObject.CreatePrimitive(PrimitiveType.Cylinder);
-		Shapes[1]=a.GetComponent<MeshFilter>().mesh;
-		Destroy(a);
-		a =GameObject.CreatePrimitive(PrimitiveType.Sphere);
-		Shapes[2]=a.GetComponent<MeshFilter>().mesh;
-		Destroy(a);
+		GameObject primitiva =GameObject.CreatePrimitive(PrimitiveType.Cube);
+		Shapes[0]=primitiva.GetComponent<MeshFilter>().mesh;
+		Destroy(primitiva);
+		primitiva =GameObject.CreatePrimitive(PrimitiveType.Cylinder);
+		Shapes[1]=primitiva.GetComponent<MeshFilter>().mesh;
+		Destroy(primitiva);
+		primitiva =GameObject.CreatePrimitive(PrimitiveType.Sphere);
+		Shapes[2]=primitiva.GetComponent<MeshFilter>().mesh;
+		Destroy(primitiva);
 		
 		//crea lista di elementi
 		for(int k=0;k<Shapes.Length;k++){
@@ -140,11 +137,9 @@ public class Genero : MonoBehaviour {
 		Hole = parcoggetti[1].GetComponent<Itembrain>();
 
 		//crea i robot
-		string look = "Trex Snake Dog Shark";
-		string[] cats = look.Split(' ');
-		foreach(string tiger in cats){
-			GameObject Instance = Instantiate(Resources.Load(tiger)as GameObject) as GameObject;
-			Instance.name= tiger;
+		foreach(string animal in "Trex Snake Dog Shark".Split(' ')){
+			GameObject Instance = Instantiate(Resources.Load(animal)as GameObject) as GameObject;
+			Instance.name= animal;
 			
 			int I = Mathf.FloorToInt(Random.value * W);
 			int J = Mathf.FloorToInt(Random.value * H);
