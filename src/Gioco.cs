@@ -34,14 +34,14 @@ public class Gioco : Genero {
 	// Update is called once per frame
 	void Update () {
 		if(Input.GetKeyDown(KeyCode.Z)){
-			Current=(Current+1)%4;
+			Current=(Current+1)%Camere.Length;
 			Refresha();			
 		}
 	}
 	
 	void Refresha(){
 		//camere
-		for(int i=0;i<4;i++){
+		for(int i=0;i<Camere.Length;i++){
 			if(Current==i){
 				Camere[i].enabled=true;
 			}
@@ -50,8 +50,7 @@ public class Gioco : Genero {
 			}
 		}
 		foreach(GameObject obj in parcoggetti){
-			Itembrain obr = obj.GetComponent<Itembrain>();
-			obr.Fresha();
+			obj.GetComponent<Itembrain>().Fresha();
 		}
 	}
 
@@ -66,16 +65,16 @@ public class Gioco : Genero {
 		}
 		
 		//LA WINDOW
-		Rect windot = new Rect(Screen.width/2-150,Screen.height/2-150,350,250);
+		Rect finestra = new Rect(Screen.width/2-150,Screen.height/2-150,350,250);
 		if(open){
-		  windot = GUI.Window(0,windot,winmission,"- Obiettivi di missione -");
+		  finestra = GUI.Window(0,finestra,winmission,"- Obiettivi di missione -");
 		}
 		if(comand){
-		  windot = GUI.Window(0,windot,wincomand,"- Obiettivi di missione -");
+		  finestra = GUI.Window(0,finestra,wincomand,"- Obiettivi di missione -");
 		}
 		//GOTWIN
 		if(win==1){
-			windot = GUI.Window(0,windot,wingame,"- Fine missione -");
+			finestra = GUI.Window(0,finestra,wingame,"- Fine missione -");
 		}
 	}
 
